@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
 using Extra;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 public class AiSystem : MonoBehaviour

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Weapon shop. Item 0 is always owned. Ownership is saved under "AvailabilityOfItem" plus the

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Intro scene: plays the movie, then creates the ads object and loads scene 1 with the menu music
