@@ -590,6 +590,7 @@ public class GamePlay : MonoBehaviour
     {
         Check_Level_Competion_Status();
         yield return new WaitForSeconds(1);
+        TimeCounter++;
         StartCoroutine(_OneSecInfiniteCoroutine());
     }
 
