@@ -176,6 +176,29 @@ namespace UnityEngine
         }
         #endregion
 
+        /// <summary>
+        /// The components of type T on active objects, in creation order.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component component in go.components)
+                {
+                    if (component is T && !component.destroyed) found.Add((T)(object)component);
+                }
+            }
+            return found.ToArray();
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
         #region Destroy
         public static void Destroy(Object obj)
         {
