@@ -94,13 +94,14 @@ namespace Example
                 Label(entry.transform, "Name", WeaponNames[i]);
                 Label(entry.transform, "Clip", WeaponClips[i] + " rounds");
                 GameObject price = Node("Price", entry.transform);
-                Label(price.transform, "Coins", WeaponPrices[i].ToString());
+                Label(price.transform, "Amount", WeaponPrices[i].ToString());
             }
             Text unlock = Label(main.transform, "Status", "");
             GameObject left = Label(main.transform, "LeftButton", "<").gameObject;
             GameObject right = Label(main.transform, "RightButton", ">").gameObject;
             Text select = Label(main.transform, "SelectButton", "");
             Label(main.transform, "BackButton", "Back");
+            Label(main.transform, "StoreButton", "Store");
 
             GameObject background = Panel(canvas, "NotificationBackground", false);
             GameObject notification = Panel(canvas, "NotificationPanel", false);

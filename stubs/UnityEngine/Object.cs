@@ -133,7 +133,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsInitOnly || field.IsNotSerialized || !IsSerializable(field.FieldType)) continue;
+                    if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false) || !IsSerializable(field.FieldType)) continue;
                     if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
                     field.SetValue(target, CopyValue(field.GetValue(source), map));
                 }
