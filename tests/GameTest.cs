@@ -112,12 +112,17 @@ public abstract class GameTest : IDisposable
 
     /// <summary>
     /// Plays on as a player does, with the pad held: shoots each enemy that stops in front of the
-    /// camera and reloads an empty clip, until another scene loads.
+    /// camera and reloads an empty clip, until another scene loads or <paramref name="done"/>.
     /// </summary>
-    protected static void ShootUntilTheLevelEnds(float seconds = 120)
+    protected static void ShootUntilTheLevelEnds()
+    {
+        ShootUntil(() => Scene != Scenes.Level);
+    }
+
+    protected static void ShootUntil(Func<bool> done, float seconds = 120)
     {
         Do("click _PadTaped");
-        for (float t = 0; t < seconds && Scene == Scenes.Level; t += 0.1f)
+        for (float t = 0; t < seconds && !done(); t += 0.1f)
         {
             TouchShooting shooter = Shooter;
             if (shooter.shellCount == shooter.clipSize) Do("click ReloadButtonPressed");
