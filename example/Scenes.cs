@@ -60,10 +60,7 @@ namespace Example
         static void BuildIntro()
         {
             Transform canvas = Node("Canvas", null).transform;
-            GameObject localAd = Panel(canvas, "LocalAd", false);
-            Label(localAd.transform, "Title", "Try our other game");
-            Label(localAd.transform, "InstallButton", "Install");
-            Label(localAd.transform, "CloseButton", "Close");
+            GameObject localAd = LocalAd(canvas);
 
             GameObject prefabs = Node("Prefabs", null, false);
             GameObject adsManager = Node("AdsManager", prefabs.transform);
@@ -161,10 +158,7 @@ namespace Example
             Slider sensitivity = Node("Sensitivity", pause.transform).AddComponent<Slider>();
             GameObject loading = Panel(canvas, "Loading", false);
             Label(loading.transform, "Text", "Loading...");
-            GameObject localAd = Panel(canvas, "LocalAd", false);
-            Label(localAd.transform, "Title", "Try our other game");
-            Label(localAd.transform, "InstallButton", "Install");
-            Label(localAd.transform, "CloseButton", "Close");
+            GameObject localAd = LocalAd(canvas);
 
             // The level's script first, so that its Start runs before the player's.
             GameObject playerCharacter = Node("PlayerCharater", null);
@@ -416,6 +410,18 @@ namespace Example
         #endregion
 
         #region Helpers
+        /// <summary>
+        /// The panel advertising another app, hidden until something shows it.
+        /// </summary>
+        static GameObject LocalAd(Transform canvas)
+        {
+            GameObject localAd = Panel(canvas, "LocalAd", false);
+            Label(localAd.transform, "Title", "Try our other game");
+            Label(localAd.transform, "InstallButton", "Install");
+            Label(localAd.transform, "CloseButton", "Close");
+            return localAd;
+        }
+
         static GameObject Node(string name, Transform parent, bool active = true)
         {
             GameObject go = new GameObject(name);
