@@ -34,8 +34,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-        public override string ToString() { return name; }
-
         #region Instantiate
         public static T Instantiate<T>(T original) where T : Object
         {

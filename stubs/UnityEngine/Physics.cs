@@ -54,7 +54,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider.transform; } }
     }
@@ -82,7 +81,6 @@ namespace UnityEngine
                 if (distance < 0 || distance >= nearest) continue;
                 nearest = distance;
                 hitInfo.point = ray.origin + ray.direction * distance;
-                hitInfo.distance = distance;
                 hitInfo.collider = sphere;
             }
             return nearest < float.PositiveInfinity;
