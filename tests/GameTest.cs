@@ -92,13 +92,22 @@ public abstract class GameTest : IDisposable
     {
         for (float t = 0; t < seconds; t += 0.1f)
         {
-            if (Enemies.childCount > 0 && Enemies.GetChild(0).GetComponent<AiSystem>().attacking && Aim(Enemies.GetChild(0)) < 0.5f)
-            {
-                return Enemies.GetChild(0);
-            }
+            if (EnemyInSight) return EnemyInSight;
             Do("wait 0.1");
         }
         throw new TimeoutException("No enemy stopped to attack in front of the camera");
+    }
+
+    /// <summary>
+    /// The first enemy if it has stopped to attack and the camera faces it, else null.
+    /// </summary>
+    protected static Transform EnemyInSight
+    {
+        get
+        {
+            Transform first = Enemies.childCount > 0 ? Enemies.GetChild(0) : null;
+            return first && first.GetComponent<AiSystem>().attacking && Aim(first) < 0.5f ? first : null;
+        }
     }
 
     /// <summary>
@@ -110,15 +119,15 @@ public abstract class GameTest : IDisposable
         return Quaternion.Angle(camera.rotation, Quaternion.LookRotation(target.position - camera.position, Vector3.up));
     }
 
-    /// <summary>
-    /// Plays on as a player does, with the pad held: shoots each enemy that stops in front of the
-    /// camera and reloads an empty clip, until another scene loads or <paramref name="done"/>.
-    /// </summary>
     protected static void ShootUntilTheLevelEnds()
     {
         ShootUntil(() => Scene != Scenes.Level);
     }
 
+    /// <summary>
+    /// Plays on as a player does, with the pad held: shoots each enemy that stops in front of the
+    /// camera and reloads an empty clip, until <paramref name="done"/>.
+    /// </summary>
     protected static void ShootUntil(Func<bool> done, float seconds = 120)
     {
         Do("click _PadTaped");
@@ -126,8 +135,7 @@ public abstract class GameTest : IDisposable
         {
             TouchShooting shooter = Shooter;
             if (shooter.shellCount == shooter.clipSize) Do("click ReloadButtonPressed");
-            Transform first = Enemies.childCount > 0 ? Enemies.GetChild(0) : null;
-            if (first && first.GetComponent<AiSystem>().attacking && Aim(first) < 0.5f) Do("tap");
+            if (EnemyInSight) Do("tap");
             Do("wait 0.1");
         }
     }

@@ -103,8 +103,9 @@ namespace UnityEngine
                 if (animator && animator.enabled) Call(b, "OnAnimatorIK", 0);
             }
 
-            List<KeyValuePair<Object, double>> due = destroys.FindAll(pending => pending.Value <= time + 1e-6);
-            destroys.RemoveAll(pending => pending.Value <= time + 1e-6);
+            Predicate<KeyValuePair<Object, double>> isDue = pending => pending.Value <= time + 1e-6;
+            List<KeyValuePair<Object, double>> due = destroys.FindAll(isDue);
+            destroys.RemoveAll(isDue);
             foreach (KeyValuePair<Object, double> pending in due) DestroyNow(pending.Key);
             Sweep();
             Input.EndFrame();

@@ -37,18 +37,18 @@ namespace UnityEngine
         #region Instantiate
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = GameObjectOf(original);
-            return Place(original, CloneTree(source), source.transform.position, source.transform.rotation, null, true);
+            Transform source = GameObjectOf(original).transform;
+            return Instantiate(original, source.position, source.rotation, null);
         }
 
+        /// <summary>
+        /// The copy keeps the original's local pose, now relative to <paramref name="parent"/>.
+        /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = GameObjectOf(original);
-            GameObject copy = CloneTree(source);
+            GameObject copy = CloneTree(GameObjectOf(original));
             copy.transform.AttachTo(parent);
-            copy.transform.m_LocalPosition = source.transform.m_LocalPosition;
-            copy.transform.m_LocalRotation = source.transform.m_LocalRotation;
-            return Place(original, copy, default(Vector3), default(Quaternion), parent, false);
+            return Activate(original, copy);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -58,8 +58,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            GameObject source = GameObjectOf(original);
-            return Place(original, CloneTree(source), position, rotation, parent, true);
+            GameObject copy = CloneTree(GameObjectOf(original));
+            copy.transform.AttachTo(parent);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
+            return Activate(original, copy);
         }
 
         private static GameObject GameObjectOf(Object original)
@@ -69,14 +72,8 @@ namespace UnityEngine
             return go is null ? ((Component)original).gameObject : go;
         }
 
-        private static T Place<T>(T original, GameObject copy, Vector3 position, Quaternion rotation, Transform parent, bool setPose) where T : Object
+        private static T Activate<T>(T original, GameObject copy) where T : Object
         {
-            if (setPose)
-            {
-                copy.transform.AttachTo(parent);
-                copy.transform.position = position;
-                copy.transform.rotation = rotation;
-            }
             copy.name = GameObjectOf(original).name + "(Clone)";
             copy.Activate();
             if (original is GameObject) return copy as T;

@@ -15,13 +15,17 @@ namespace UnityEngine
         public int pixelHeight { get { return Screen.height; } }
 
         /// <summary>
+        /// Half the view's height at distance 1.
+        /// </summary>
+        private float halfHeight { get { return (float)Math.Tan(fieldOfView * Math.PI / 360.0); } }
+
+        /// <summary>
         /// The ray from the camera through a screen point; its z is ignored.
         /// </summary>
         public Ray ScreenPointToRay(Vector3 pos)
         {
-            float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-            float x = (2.0f * pos.x / pixelWidth - 1.0f) * tan * pixelWidth / pixelHeight;
-            float y = (2.0f * pos.y / pixelHeight - 1.0f) * tan;
+            float x = (2.0f * pos.x / pixelWidth - 1.0f) * halfHeight * pixelWidth / pixelHeight;
+            float y = (2.0f * pos.y / pixelHeight - 1.0f) * halfHeight;
             return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1.0f));
         }
 
@@ -31,9 +35,8 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-            float x = local.x / local.z / (tan * pixelWidth / pixelHeight);
-            float y = local.y / local.z / tan;
+            float x = local.x / local.z / (halfHeight * pixelWidth / pixelHeight);
+            float y = local.y / local.z / halfHeight;
             return new Vector3((x + 1.0f) * pixelWidth / 2.0f, (y + 1.0f) * pixelHeight / 2.0f, local.z);
         }
     }
