@@ -33,14 +33,15 @@ namespace Example
         public static readonly int[] WeaponPrices = { 0, 8000, 15000, 30000, 50000 };
 
         /// <summary>
-        /// The player's stops on each level's path (level 1 first), where TouchShooting starts
-        /// encounters; the level designer lays out one direction group for each.
+        /// The player's stops on each level's path (level 1 first) where TouchShooting starts
+        /// encounters that spawn a wave; the level designer lays out one direction group for each.
+        /// The path ends one point past the last (level 7's point 7, a stop without a wave).
         /// </summary>
         public static readonly int[][] LevelStops =
         {
             new[] { 1, 2, 4, 5, 6 }, new[] { 1, 2, 5, 6, 8, 9, 11 }, new[] { 1, 2, 5, 6, 8, 9, 11 },
             new[] { 1, 2, 3, 8, 9, 10, 11, 12 }, new[] { 1, 2, 3, 4, 6, 10, 11 }, new[] { 1, 2, 5, 6, 8, 9, 11 },
-            new[] { 1, 2, 3, 4, 5, 6, 7 }, new[] { 1, 2, 3, 4, 5, 6 }, new[] { 1, 2, 3, 4, 5, 6, 8, 9 },
+            new[] { 1, 2, 3, 4, 5, 6 }, new[] { 1, 2, 3, 4, 5, 6 }, new[] { 1, 2, 3, 4, 5, 6, 8, 9 },
             new[] { 1, 2, 3, 4, 5, 6, 8 }, new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, new[] { 1, 4, 8, 9, 12, 16 },
             new[] { 1, 2, 6, 7, 10, 13 }, new[] { 1, 2, 4, 6 }, new[] { 1, 2, 3, 7 }, new[] { 1, 2, 6, 10 },
             new[] { 1, 2, 3, 4 }, new[] { 1, 2, 4, 5, 6 }, new[] { 1, 2, 3, 6, 7, 8, 11 }, new[] { 1, 2, 3, 4, 5, 6 },

@@ -102,4 +102,13 @@ public class LevelTests : GameTest
         Assert.Equal(100, GameConstantLocal.accuracyPercentage);
         Assert.True(Shown("BonusPanel"));
     }
+
+    [Fact]
+    public void LevelSevenEndsAtItsPointSevenWithTheLevelCleared()
+    {
+        PlayLevel(7, 0);
+        ShootUntilTheLevelEnds();
+        Do("click OK_Button");
+        Assert.Equal("Level Cleared", TextOf("Result"));
+    }
 }
