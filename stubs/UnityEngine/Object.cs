@@ -115,9 +115,7 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform.children)
             {
-                GameObject childCopy = CloneObjects(child.gameObject, map);
-                childCopy.transform.m_Parent = copy.transform;
-                copy.transform.children.Add(childCopy.transform);
+                CloneObjects(child.gameObject, map).transform.AttachTo(copy.transform);
             }
             return copy;
         }
@@ -208,9 +206,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go is null) go = ((Component)target).gameObject;
-            go.transform.root.gameObject.keptOnLoad = true;
+            GameObjectOf(target).transform.root.gameObject.keptOnLoad = true;
         }
         #endregion
     }
