@@ -75,8 +75,7 @@ namespace Example
                 }
                 catch (TargetInvocationException e)
                 {
-                    Engine.Exceptions.Add(e.InnerException);
-                    Console.WriteLine("Exception: " + e.InnerException);
+                    Engine.Report(e);
                 }
                 return;
             }

@@ -144,7 +144,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Report(Exception e)
+        /// <summary>
+        /// Logs what a script threw, unwrapped from a reflected call, and keeps it in Exceptions.
+        /// </summary>
+        public static void Report(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             Exceptions.Add(e);
