@@ -64,15 +64,14 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component component = Attach((Component)Activator.CreateInstance(type), true);
-            return component;
+            return Attach((Component)Activator.CreateInstance(type), true);
         }
 
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.objects)
             {
-                if (!go.destroyed && go.name == name && go.activeInHierarchy) return go;
+                if (go.name == name && go.activeInHierarchy) return go;
             }
             return null;
         }

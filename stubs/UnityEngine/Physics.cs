@@ -72,15 +72,15 @@ namespace UnityEngine
             float nearest = float.PositiveInfinity;
             foreach (GameObject go in Engine.objects)
             {
-                if (go.destroyed || !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 SphereCollider sphere = go.GetComponent<SphereCollider>();
                 if (sphere is null) continue;
                 Vector3 toCenter = go.transform.position + go.transform.rotation * sphere.center - ray.origin;
                 float along = Vector3.Dot(toCenter, ray.direction);
                 float offset = toCenter.sqrMagnitude - along * along;
-                float radius = sphere.radius * sphere.radius;
-                if (offset > radius) continue;
-                float distance = along - (float)Math.Sqrt(radius - offset);
+                float radiusSquared = sphere.radius * sphere.radius;
+                if (offset > radiusSquared) continue;
+                float distance = along - (float)Math.Sqrt(radiusSquared - offset);
                 if (distance < 0 || distance >= nearest) continue;
                 nearest = distance;
                 hitInfo.point = ray.origin + ray.direction * distance;
