@@ -115,7 +115,7 @@ namespace UnityEngine
                 requestedScene = -1;
                 foreach (GameObject go in objects.ToArray())
                 {
-                    if (!go.destroyed && go.transform.m_Parent is null && !go.keptOnLoad) go.DestroyNow();
+                    if (go.transform.m_Parent is null && !go.keptOnLoad) go.DestroyNow();
                 }
                 Sweep();
                 Load(scene);
