@@ -180,7 +180,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 foreach (Component component in go.components)
                 {
-                    if (component is T && !component.destroyed) found.Add((T)(object)component);
+                    if (component is T) found.Add((T)(object)component);
                 }
             }
             return found.ToArray();
