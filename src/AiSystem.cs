@@ -329,7 +329,8 @@ public class AiSystem : MonoBehaviour
         {
             AnimeCounter = 0;
             AnimeIndex++;
-            if (AnimeIndex >= BehaviourGroup.Count)
+            // Normal is left past its end, so the next tick refills it above.
+            if (AnimeIndex >= BehaviourGroup.Count && BehaviourName != AnimeStates.BehaviourGroup.Normal)
             {
                 AnimeIndex = 0;
             }
@@ -378,11 +379,17 @@ public class AiSystem : MonoBehaviour
         // starting while one is already running.
         if (FearDuration == 0)
         {
+            // The disturbance is where DisturbanceObject stands now; with none set, only the
+            // player counts.
+            if (DisturbanceObject)
+            {
+                DisturbancePosition = DisturbanceObject.transform.position;
+            }
             float CurrentDisturbanceDistance = Vector3.Distance(DisturbancePosition, transform.position);
             float CurrentPlayerDistance = Vector3.Distance(Player.transform.position, transform.position);
             // Either a nearby disturbance or the player coming within DisturbanceDistance (7 by
             // default) is enough to frighten.
-            if (CurrentDisturbanceDistance < DisturbanceDistance || CurrentPlayerDistance < DisturbanceDistance)
+            if ((DisturbanceObject && CurrentDisturbanceDistance < DisturbanceDistance) || CurrentPlayerDistance < DisturbanceDistance)
             {
                 StartCoroutine(FearDuration_());
             }
@@ -394,8 +401,8 @@ public class AiSystem : MonoBehaviour
     {
         if (FearDuration == 0)
         {
-            // Random.Range(15, 22) gives 15..21 ticks of 1 s each. When it reaches 0, the
-            // behaviour returns to Normal.
+            // Random.Range(15, 22) gives 15..21 ticks of 1 s each. When it reaches 0, a living
+            // character's behaviour returns to Normal.
             FearDuration = Random.Range(15, 22) ;
             _BehaviourReset(AnimeStates.BehaviourGroup.Afraid);
         }
@@ -406,7 +413,7 @@ public class AiSystem : MonoBehaviour
         {
             StartCoroutine(FearDuration_());
         }
-        else
+        else if (lifeStatus == LifeState.Alive)
         {
             _BehaviourReset(AnimeStates.BehaviourGroup.Normal);
         }

@@ -211,8 +211,9 @@ public class CivilianAi : MonoBehaviour
 
                     Destroy(splineMoveScript.pathContainer.gameObject);
                     // The 4-second delay gives the death animation and sound time to play before
-                    // the object goes.
+                    // the object and its turning helper go.
                     Destroy(gameObject, 4);
+                    Destroy(temporaryObject, 4);
                 }
             }
 
@@ -462,7 +463,8 @@ public class CivilianAi : MonoBehaviour
             AnimeCounter = 0;
             AnimeIndex++;
 
-            if (AnimeIndex >= BehaviourGroup.Count)
+            // Normal is left past its end, so the next tick rebuilds it above.
+            if (AnimeIndex >= BehaviourGroup.Count && BehaviourName != AnimeStates.BehaviourGroup.Normal)
             {
                 AnimeIndex = 0;
             }
@@ -533,16 +535,24 @@ public class CivilianAi : MonoBehaviour
 
     /// <summary>
     /// A new fear period can start only when none is running. The civilian becomes afraid if either
-    /// the disturbance or the player is closer than DisturbanceDistance.
+    /// the disturbance (DisturbanceObject, when set) or the player is closer than
+    /// DisturbanceDistance.
     /// </summary>
     public void _CheckDisturbacePosition()
     {
         if (FearDuration == 0)
         {
+            // The disturbance is where DisturbanceObject stands now; with none set, only the
+            // player counts.
+            if (DisturbanceObject)
+            {
+                DisturbancePosition = DisturbanceObject.transform.position;
+            }
+
             float Dist_1 = Vector3.Distance(DisturbancePosition, transform.position);
             float Dist_2 = Vector3.Distance(Player.transform.position, transform.position);
 
-            if (Dist_1 < DisturbanceDistance || Dist_2 < DisturbanceDistance)
+            if ((DisturbanceObject && Dist_1 < DisturbanceDistance) || Dist_2 < DisturbanceDistance)
             {
                 StartCoroutine(FearDuration_());
             }
@@ -554,7 +564,7 @@ public class CivilianAi : MonoBehaviour
         if (FearDuration == 0)
         {
             // Fear lasts 15..21 seconds. The countdown goes down by one each second, and when it
-            // reaches zero the behaviour returns to Normal.
+            // reaches zero a living civilian's behaviour returns to Normal.
             FearDuration = Random.Range(15, 22);
             
             _BehaviourReset(AnimeStates.BehaviourGroup.Afraid);
@@ -568,7 +578,7 @@ public class CivilianAi : MonoBehaviour
         {
             StartCoroutine(FearDuration_());
         }
-        else
+        else if (lifeStatus == LifeState.Alive)
         {
             _BehaviourReset(AnimeStates.BehaviourGroup.Normal);
         }

@@ -441,9 +441,9 @@ public class GameOver : MonoBehaviour {
     {
         if (completed)
         {
-            // CurrentCash is read with no default here, but Level_Manager has already written it
-            // on any win that set rewardedCash.
-            PlayerPrefs.SetInt("CurrentCash", PlayerPrefs.GetInt("CurrentCash") + rewardedCash);
+            // A missing CurrentCash counts as 25000 here too, so a lost level's video (which adds
+            // 0) leaves a new player's starting balance.
+            PlayerPrefs.SetInt("CurrentCash", PlayerPrefs.GetInt("CurrentCash", 25000) + rewardedCash);
 
             reward.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Congrats!";
             reward.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = rewardedText;

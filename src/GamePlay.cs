@@ -210,6 +210,7 @@ public class GamePlay : MonoBehaviour
     IEnumerator SpawnCharacters_(GameObject[] character, Vector3 position, GameObject parent, int numberOfCharacters, float delay)
     {
         int prefabIndex = Random.Range(0, character.Length);
+        int misses = 0;
         for (int i = 0; i < numberOfCharacters; i++)
         {
             if (prefabIndex >= character.Length)
@@ -224,14 +225,18 @@ public class GamePlay : MonoBehaviour
                 prefabIndex++;
                 pathIndex++;
                 characterCount++;
+                misses = 0;
             }
             else
             {
+                // A prefab without a path follower is skipped: the slot is tried again with the
+                // next prefab, until every prefab has failed for it, and keeps its path.
                 Destroy(Character);
-                prefabIndex--;
-                i--;
-                pathIndex--;
-                characterCount--;
+                prefabIndex++;
+                if (++misses < character.Length)
+                {
+                    i--;
+                }
             }
         }
 
@@ -496,7 +501,10 @@ public class GamePlay : MonoBehaviour
         // Time.timeScale is global and survives scene loads, so it is reset in case the game is
         // paused.
         Time.timeScale = 1;
-        MainMenuSound.GetComponent<AudioSource>().Play();
+        if (MainMenuSound)
+        {
+            MainMenuSound.GetComponent<AudioSource>().Play();
+        }
         SceneManager.LoadScene(1);
     }
 

@@ -330,7 +330,8 @@ public class TouchShooting : MonoBehaviour
             // Clears the flag so one hit is counted once. The flag is set again by whatever
             // damages the body.
             damageScript.Damaged = false;
-            if (!hitSoundPlaying)
+            // The fatal hit always starts Hit_, so the death sound plays over an earlier hit's.
+            if (!hitSoundPlaying || health == 0.0f)
             {
                 StartCoroutine(Hit_());
             }
@@ -1864,8 +1865,8 @@ public class TouchShooting : MonoBehaviour
     #region Animation__Sounds
     IEnumerator Hit_()
     {
-        // This flag stops both a second Hit_ and the footstep loop from replacing the clip while
-        // this sound plays.
+        // This flag stops both a second non-fatal Hit_ and the footstep loop from replacing the
+        // clip while this sound plays.
         hitSoundPlaying = true;
         // On death the death clip is left in place and the walk clip is not restored.
         if (health <= 0.0f)
@@ -1878,8 +1879,12 @@ public class TouchShooting : MonoBehaviour
             PlayersoundSource.clip = hitSound;
             PlayersoundSource.Play();
             yield return new WaitForSeconds(1.5f);
-            // Puts the walk clip back so Walk_ plays footsteps again after the 1.5 s hit sound.
-            PlayersoundSource.clip = walkSound;
+            // Puts the walk clip back so Walk_ plays footsteps again after the 1.5 s hit sound,
+            // unless a later hit was fatal and its death clip is playing.
+            if (health > 0.0f)
+            {
+                PlayersoundSource.clip = walkSound;
+            }
         }
         hitSoundPlaying = false;
     }

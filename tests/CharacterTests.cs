@@ -78,15 +78,28 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
-    public void AnEnemyIsFrightenedNearThePlayerOnly()
+    public void AnEnemyIsFrightenedNearThePlayerOrItsDisturbanceOnly()
     {
         PlayLevel(1, 0);
         AiSystem enemy = FirstEnemy();
+        Vector3 onItsPath = enemy.transform.position;
         enemy._CheckDisturbacePosition();
         Assert.Equal("Normal", enemy.BehaviourName);
-        enemy.transform.position = GameObject.Find("Camera").transform.position + new Vector3(3, 0, 0);
+        enemy.transform.position = new Vector3(0, 0, -3);
+        enemy._CheckDisturbacePosition();
+        Assert.Equal("Normal", enemy.BehaviourName);
+        enemy.transform.position = onItsPath;
+        enemy.DisturbanceObject = new GameObject("Siren");
+        enemy.DisturbanceObject.transform.position = onItsPath + new Vector3(3, 0, 0);
         enemy._CheckDisturbacePosition();
         Assert.Equal("Afraid", enemy.BehaviourName);
+
+        Find<GamePlay>()._CharacterSpawner(1, 0, 0);
+        Do("wait 0.1");
+        AiSystem second = Enemies.GetChild(1).GetComponent<AiSystem>();
+        second.transform.position = GameObject.Find("Camera").transform.position + new Vector3(3, 0, 0);
+        second._CheckDisturbacePosition();
+        Assert.Equal("Afraid", second.BehaviourName);
     }
 
     [Fact]

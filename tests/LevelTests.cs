@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using Example;
 using SWS;
 using UnityEngine;
@@ -101,6 +103,20 @@ public class LevelTests : GameTest
         Assert.Equal(5, GameConstantLocal.Kills);
         Assert.Equal(100, GameConstantLocal.accuracyPercentage);
         Assert.True(Shown("BonusPanel"));
+    }
+
+    [Fact]
+    public void APrefabWithoutAPathFollowerIsSkippedAndTheNextTakesItsSlotAndPath()
+    {
+        PlayLevel(1, 0);
+        GamePlay level = Find<GamePlay>();
+        GameObject[] enemy = Field<GameObject[]>(level, "EnemyPrefab");
+        typeof(GamePlay).GetField("EnemyPrefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(level, new[] { new GameObject("Plain"), enemy[0] });
+        level._CharacterSpawner(3, 0, 0);
+        Do("wait 0.1");
+        Assert.Equal(3, Enemies.childCount);
+        Assert.Equal(3, level.characterCount);
+        Assert.Equal(3, new[] { 0, 1, 2 }.Select(i => Enemies.GetChild(i).GetComponent<splineMove>().pathContainer).Distinct().Count());
     }
 
     [Fact]

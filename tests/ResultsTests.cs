@@ -142,6 +142,17 @@ public class ResultsTests : GameTest
         Assert.Equal("Congrats!", TextOf("Title"));
     }
 
+    [Fact]
+    public void ACompletedVideoAfterALostLevelKeepsANewPlayersCoins()
+    {
+        ShowResults(2, 3, 3, 1, 50);
+        AdsManagerKG.rewardedVideoCallBackReturned = true;
+        AdsManagerKG.rewardedVideoCompleted = true;
+        Do("wait 0.5");
+        Assert.Equal("Congrats!", TextOf("Title"));
+        Assert.Equal(25000, Coins);
+    }
+
     [Theory]
     [InlineData(1, 100, 1529, 6627)]
     [InlineData(1, 99, 1274, 6372)]
