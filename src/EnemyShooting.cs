@@ -168,9 +168,9 @@ public class EnemyShooting : MonoBehaviour
             playerReletive.transform.LookAt(Player.transform);
             mainParent.rotation = Quaternion.Lerp(mainParent.rotation, playerReletive.transform.rotation, rotationSpeed * Time.deltaTime);
             float angle = Quaternion.Angle(mainParent.rotation, playerReletive.transform.rotation);
-            // Firing waits for directionToTarget, so it only starts once the Lerp has brought the
-            // angle all the way to exactly 0.
-            if (angle == 0)
+            // Firing waits for directionToTarget, set once the Lerp has brought the angle under 5
+            // degrees: while the player moves the Lerp keeps lagging a little, so 0 may never come.
+            if (angle < 5.0f)
             {
                 directionToTarget = true;
             }

@@ -157,19 +157,29 @@ public class CharacterTests : GameTest
         Assert.Equal(0, animator.GetIKRotationWeight(AvatarIKGoal.LeftHand));
     }
 
-    [Fact]
-    public void AtPointTwoTheGunmanTurnsToThePlayerFiresAfterItsDelayTakesAnIconABurstAndReloads()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AtPointTwoTheGunmanTurnsToThePlayerFiresAfterItsDelayTakesAnIconABurstAndReloads(bool playerWalksOn)
     {
         PlayLevel(1, 0);
         AiSystem enemy = FirstEnemy();
         EnemyShooting gun = enemy.ShootingScript;
-        Until(() => enemy.splineMoveScript.currentPoint == 2);
+        splineMove walk = GameObject.Find("Player").GetComponent<splineMove>();
+        // A walking player is kept walking past the halt of its encounter.
+        void Step()
+        {
+            if (playerWalksOn) walk.ChangeSpeed(Example.Scenes.WalkSpeed);
+            Do("wait 0.1");
+        }
+        for (float t = 0; t < 10 && enemy.splineMoveScript.currentPoint != 2; t += 0.1f) Step();
+        Assert.Equal(2, enemy.splineMoveScript.currentPoint);
         float waited = 0;
-        for (; gun.firedBullets == 0 && waited < 5; waited += 0.1f) Do("wait 0.1");
+        for (; gun.firedBullets == 0 && waited < 5; waited += 0.1f) Step();
         Assert.InRange(waited, gun.StartingDelay - 0.1f, gun.StartingDelay + 0.4f);
         Assert.True(enemy.attacking);
         Vector3 toPlayer = GameObject.Find("Player").transform.position - enemy.transform.position;
-        Assert.True(Quaternion.Angle(enemy.transform.rotation, Quaternion.LookRotation(toPlayer, Vector3.up)) < 1);
+        Assert.True(Quaternion.Angle(enemy.transform.rotation, Quaternion.LookRotation(toPlayer, Vector3.up)) < (playerWalksOn ? 10 : 1));
         Assert.Equal(4, HealthIcons);
 
         Until(() => gun.reloading);
