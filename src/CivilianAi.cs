@@ -259,15 +259,15 @@ public class CivilianAi : MonoBehaviour
 
             transform.rotation = new Quaternion(0, transform.rotation.y, 0, transform.rotation.w);
 
-            float rotationAngle = Quaternion.Angle(transform.rotation, new Quaternion(0, temporaryObject.transform.rotation.y, 0, 1));
+            float rotationAngle = Quaternion.Angle(transform.rotation, new Quaternion(0, temporaryObject.transform.rotation.y, 0, temporaryObject.transform.rotation.w));
 
-            if (rotationAngle < 0 && !CharacterAnimator.GetBool("Afraid"))
+            // The turn counts as done within 5 degrees, as the player may be moving; only then
+            // does StartAfraid_ see directionToPlayer and start the fear.
+            if (rotationAngle < 5.0f && !CharacterAnimator.GetBool("Afraid"))
             {
                 directionToPlayer = true;
                 changingDirection = false;
             }
-
-            directionToPlayer = true;
         }
         else if (directionToPlayer && changingDirection)
         {

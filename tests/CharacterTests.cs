@@ -198,7 +198,7 @@ public class CharacterTests : GameTest
         splineMove walk = civilian.GetComponent<splineMove>();
         Until(() => walk.currentPoint == 2);
         Quaternion arrival = civilian.transform.rotation;
-        Do("wait 0.3");
+        Do("wait 1");
         Assert.Equal(0, walk.speed);
         Assert.True(civilian.afraiding);
         Assert.True(civilian.CharacterAnimator.GetBool("Fear"));
