@@ -125,7 +125,7 @@ namespace UnityEngine
     /// A Java object on the stand-in device: the UnityPlayer class, its current activity and that
     /// activity's package manager, which knows the packages listed in <see cref="InstalledPackages"/>.
     /// </summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         /// <summary>
         /// The packages installed on the device; the host fills it.
@@ -157,6 +157,11 @@ namespace UnityEngine
             }
             return (ReturnType)value;
         }
+
+        /// <summary>
+        /// The stand-in holds no reference on a device, so there is nothing to release.
+        /// </summary>
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
