@@ -653,7 +653,7 @@ public class CivilianAi : MonoBehaviour
             // during the death sequence.
             transform.parent = null;
 
-            GameConstantLocal.GameOverPossibility = 4;
+            GameConstantLocal.GameOverPossibility = (int)GameConstantLocal.GameOverPossibilities.LevelFailed.CiviliansDied;
 
             SoundSource.volume = 0.75f;
             StopCoroutine("SoundSystem_");

@@ -84,7 +84,7 @@ public class GameOver : MonoBehaviour {
         // unrated. Below 0 it goes back to 2, so it reaches 0 on the second win and every third
         // win after that. OK_Button reads it to decide whether to show the rate-us panel.
         int RateUsPanelCountDown = PlayerPrefs.GetInt("RateUsPanalCountDown", 2);
-        if (GameConstantLocal.SceneIndex.Previous == 4 && PlayerPrefs.GetInt("GameRated", 0) == 0 && GameConstantLocal.GameOverPossibility == 1)
+        if (GameConstantLocal.SceneIndex.Previous == 4 && PlayerPrefs.GetInt("GameRated", 0) == 0 && GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared)
         {
             RateUsPanelCountDown--;
             if(RateUsPanelCountDown < 0)
@@ -214,7 +214,7 @@ public class GameOver : MonoBehaviour {
         int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
 
 
-        if (GameConstantLocal.GameOverPossibility == 1 && GameConstantLocal.SceneIndex.Previous == 4)
+        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && GameConstantLocal.SceneIndex.Previous == 4)
         {
 
             // Bonus for a cleared level, from the values the level left in GameConstantLocal.
@@ -328,7 +328,7 @@ public class GameOver : MonoBehaviour {
         }
         // A cleared level below 25 offers next level and replay. Anything else offers retry and
         // level selection, and a cleared level 25 relabels retry as "Replay".
-        if (GameConstantLocal.GameOverPossibility == 1 && CurrentLevel < 25)
+        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && CurrentLevel < 25)
         {
 
             NextLevelButton.SetActive(true);
@@ -344,22 +344,22 @@ public class GameOver : MonoBehaviour {
             ReplayButton.SetActive(false);
             LevelSelectionButton.SetActive(true);
 
-            if (GameConstantLocal.GameOverPossibility == 1 && CurrentLevel == 25)
+            if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && CurrentLevel == 25)
             {
                 RetryButton.transform.GetChild(0).GetComponent<Text>().text = "Replay";
                 CongratulationsMessage.SetActive(true);
             }
         }
 
-        if (GameConstantLocal.GameOverPossibility == 1)
+        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared)
         {
             GameOverTextField.text = "Level Cleared";
         }
-        else if (GameConstantLocal.GameOverPossibility == 3)
+        else if (GameConstantLocal.GameOverPossibility == (int)GameConstantLocal.GameOverPossibilities.LevelFailed.LifeEnd)
         {
             GameOverTextField.text = "You are killed";
         }
-        else if (GameConstantLocal.GameOverPossibility == 4)
+        else if (GameConstantLocal.GameOverPossibility == (int)GameConstantLocal.GameOverPossibilities.LevelFailed.CiviliansDied)
         {
             GameOverTextField.text = "Civilian Killed";
         }

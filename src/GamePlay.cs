@@ -116,7 +116,7 @@ public class GamePlay : MonoBehaviour
         GamePlaySound.Play();
 
         //For Initialization
-        GameConstantLocal.GameOverPossibility = 0;
+        GameConstantLocal.GameOverPossibility = GameConstantLocal.GameOverPossibilities.LevelInProcedure;
         GameConstantLocal.RemainingTime = 0;
         GameConstantLocal.HeadShots = 0;
         GameConstantLocal.Kills = 0;
@@ -474,8 +474,9 @@ public class GamePlay : MonoBehaviour
         }
         TimeField.text = "Time: " + Minute + " : " + Second;
 
-        // Any non-zero value ends the level. Set_Health_Status sets 3 when health reaches 0.
-        if (GameConstantLocal.GameOverPossibility != 0)
+        // Any value but LevelInProcedure ends the level. Set_Health_Status sets LifeEnd when health
+        // reaches 0.
+        if (GameConstantLocal.GameOverPossibility != GameConstantLocal.GameOverPossibilities.LevelInProcedure)
         {
             StartCoroutine(Move_On_Next_Scene());
         }
@@ -570,7 +571,7 @@ public class GamePlay : MonoBehaviour
         if (PlayerHealthPercentage < 0) PlayerHealthPercentage = 0;
         if (PlayerHealthPercentage == 0)
         {
-            GameConstantLocal.GameOverPossibility = 3;
+            GameConstantLocal.GameOverPossibility = (int)GameConstantLocal.GameOverPossibilities.LevelFailed.LifeEnd;
         }
     }
 

@@ -233,7 +233,7 @@ public class TouchShooting : MonoBehaviour
         // It is never cleared in this class.
         if (playerMovementScript.currentPoint > 3 && playerMovementScript.currentPoint == (playerMovementScript.waypoints.Length - 1))
         {
-            GameConstantLocal.GameOverPossibility = 1;
+            GameConstantLocal.GameOverPossibility = GameConstantLocal.GameOverPossibilities.LevelCleared;
         }
         CheckLevelEncounters();
 
@@ -1898,9 +1898,9 @@ public class TouchShooting : MonoBehaviour
         {
             walking = true;
             yield return new WaitForSeconds(.5f);
-            // GameOverPossibility other than 0 is set at the end of the path, which silences
-            // footsteps from then on.
-            if (GameConstantLocal.GameOverPossibility == 0 && playerMovementScript.speed > 0.0f && !hitSoundPlaying)
+            // GameOverPossibility other than LevelInProcedure is set at the end of the path, which
+            // silences footsteps from then on.
+            if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelInProcedure && playerMovementScript.speed > 0.0f && !hitSoundPlaying)
             {
                 // Plays whatever clip is set. The clip is switched back to walkSound after an
                 // encounter or a hit.
