@@ -84,7 +84,7 @@ public class GameOver : MonoBehaviour {
         // unrated. Below 0 it goes back to 2, so it reaches 0 on the second win and every third
         // win after that. OK_Button reads it to decide whether to show the rate-us panel.
         int RateUsPanelCountDown = PlayerPrefs.GetInt("RateUsPanalCountDown", 2);
-        if (GameConstantLocal.SceneIndex.Previous == 4 && PlayerPrefs.GetInt("GameRated", 0) == 0 && GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared)
+        if (GameConstantLocal.SceneIndex.Previous == GameConstantLocal.SceneIndex.GamePlay && PlayerPrefs.GetInt("GameRated", 0) == 0 && GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared)
         {
             RateUsPanelCountDown--;
             if(RateUsPanelCountDown < 0)
@@ -147,7 +147,7 @@ public class GameOver : MonoBehaviour {
             AdsManagerKG.ShowVideoInterstitial();
             AdsManagerKG.ShowBanner();
         }
-        SceneManager.LoadScene(3);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.GunSelection);
     }
     public void Level_Selection_Button()
     {
@@ -159,7 +159,7 @@ public class GameOver : MonoBehaviour {
             AdsManagerKG.ShowVideoInterstitial();
             AdsManagerKG.ShowBanner();
         }
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.LevelSelection);
     }
 
     public void Replay_Button()
@@ -214,7 +214,7 @@ public class GameOver : MonoBehaviour {
         int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
 
 
-        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && GameConstantLocal.SceneIndex.Previous == 4)
+        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && GameConstantLocal.SceneIndex.Previous == GameConstantLocal.SceneIndex.GamePlay)
         {
 
             // Bonus for a cleared level, from the values the level left in GameConstantLocal.

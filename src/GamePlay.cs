@@ -506,7 +506,7 @@ public class GamePlay : MonoBehaviour
         {
             MainMenuSound.GetComponent<AudioSource>().Play();
         }
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.MainMenu);
     }
 
     public void PauseButtonPressed()

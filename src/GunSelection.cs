@@ -77,7 +77,7 @@ public class GunSelection : MonoBehaviour
         }
         // Scene 6 is where _StoreButton goes. Coming back from it shows the item that was being
         // viewed.
-        if (GameConstantLocal.SceneIndex.Previous == 6)
+        if (GameConstantLocal.SceneIndex.Previous == GameConstantLocal.SceneIndex.Store)
         {
             ItemIndex = GameConstantLocal.Items.SelectedItem;
         }
@@ -220,7 +220,7 @@ public class GunSelection : MonoBehaviour
         ButtonClickSound.Play();
         GameConstantLocal.Items.SelectedItem = ItemIndex;
         GameConstantLocal.SceneIndex.Previous = SceneManager.GetActiveScene().buildIndex;
-        SceneManager.LoadScene(6);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.Store);
     }
 
     void _Selected_Item_Status()

@@ -30,7 +30,7 @@ public class ZalraTocript : MonoBehaviour
         Instantiate(AdsMan);
         yield return new WaitForSeconds(0.2f);
 
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.MainMenu);
 
         // LoadScene finishes on a later frame, so this still runs. DontDestroyOnLoad keeps the
         // sound's object alive into the next scene.
@@ -41,7 +41,7 @@ public class ZalraTocript : MonoBehaviour
     public void OnClickAd()
     {
         Application.OpenURL("market://details?id=" + GameConstantLocal.localAdId);
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.MainMenu);
         PlaySound();
     }
 
@@ -49,7 +49,7 @@ public class ZalraTocript : MonoBehaviour
     {
 
         Application.OpenURL("market://details?id=" + GameConstantLocal.localAdId);
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.MainMenu);
         PlaySound();
     }
 
@@ -64,7 +64,7 @@ public class ZalraTocript : MonoBehaviour
     public void OnCloseAd()
     {
 
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(GameConstantLocal.SceneIndex.MainMenu);
         PlaySound();
     }
 
