@@ -83,8 +83,8 @@ public class GameOver : MonoBehaviour {
         // The countdown starts at 2 and drops by one on each cleared level while the game is
         // unrated. Below 0 it goes back to 2, so it reaches 0 on the second win and every third
         // win after that. OK_Button reads it to decide whether to show the rate-us panel.
-        int RateUsPanelCountDown = PlayerPrefs.GetInt("RateUsPanalCountDown", 2);
-        if (GameConstantLocal.SceneIndex.Previous == GameConstantLocal.SceneIndex.GamePlay && PlayerPrefs.GetInt("GameRated", 0) == 0 && GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared)
+        int RateUsPanelCountDown = PlayerPrefs.GetInt("RateUsPanalCountDown", GameConstantLocal.GamePlayerPrefs.DefaultValues.Rating.RateUsPanalCountDown);
+        if (GameConstantLocal.SceneIndex.Previous == GameConstantLocal.SceneIndex.GamePlay && PlayerPrefs.GetInt("GameRated", GameConstantLocal.GamePlayerPrefs.DefaultValues.Rating.GameRated) == 0 && GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared)
         {
             RateUsPanelCountDown--;
             if(RateUsPanelCountDown < 0)
@@ -112,7 +112,7 @@ public class GameOver : MonoBehaviour {
     public void OK_Button()
     {
         ButtonClickSound.Play();
-        if (PlayerPrefs.GetInt("RateUsPanalCountDown", 2) == 0 && PlayerPrefs.GetInt("GameRated", 0) == 0)
+        if (PlayerPrefs.GetInt("RateUsPanalCountDown", GameConstantLocal.GamePlayerPrefs.DefaultValues.Rating.RateUsPanalCountDown) == 0 && PlayerPrefs.GetInt("GameRated", GameConstantLocal.GamePlayerPrefs.DefaultValues.Rating.GameRated) == 0)
         {
             _ChangePanal(UserInterfacePanal.RateUs);
         }
@@ -189,7 +189,7 @@ public class GameOver : MonoBehaviour {
         }
 
         // CurrentLevel must be saved before Game_Play loads the scene.
-        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
         CurrentLevel++;
         PlayerPrefs.SetInt("CurrentLevel", CurrentLevel);
         StartCoroutine(Game_Play());
@@ -211,7 +211,7 @@ public class GameOver : MonoBehaviour {
 
     void Level_Manager()
     {
-        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
 
 
         if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && GameConstantLocal.SceneIndex.Previous == GameConstantLocal.SceneIndex.GamePlay)
@@ -220,7 +220,7 @@ public class GameOver : MonoBehaviour {
             // Bonus for a cleared level, from the values the level left in GameConstantLocal.
             // Example: level 2 with 10 kills, 4 headshots and 90% accuracy gives 8496 + 500 + 600
             // = 9596, then 25% of that (2399) for accuracy, for 11995 in total.
-            int LevelPoint = PlayerPrefs.GetInt("CurrentLevel", 1) * 3398 + 1700;
+            int LevelPoint = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) * 3398 + 1700;
             int KillPoint = GameConstantLocal.Kills * 50;
             int HeadshotPoint = GameConstantLocal.HeadShots * 150;
             int Time = GameConstantLocal.RemainingTime;
@@ -274,7 +274,7 @@ public class GameOver : MonoBehaviour {
 
             // A missing CurrentCash counts as 25000 before the bonus is added. A negative bonus
             // lowers the balance.
-            int CurrentCash = PlayerPrefs.GetInt("CurrentCash", 25000);
+            int CurrentCash = PlayerPrefs.GetInt("CurrentCash", GameConstantLocal.GamePlayerPrefs.DefaultValues.Cash.CurrentCash);
             CurrentCash = CurrentCash + SubTotal;
             PlayerPrefs.SetInt("CurrentCash", CurrentCash);
 
@@ -302,13 +302,13 @@ public class GameOver : MonoBehaviour {
 
             // Unlocks a level only when the highest unlocked level was the one played.
             // UnlockedLevels never goes past 25.
-            int UnlockLevel = PlayerPrefs.GetInt("UnlockedLevels", 1);
+            int UnlockLevel = PlayerPrefs.GetInt("UnlockedLevels", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.UnlockedLevels);
 
-            if (PlayerPrefs.GetInt("CurrentLevel", 1) <= 25)
+            if (PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) <= 25)
             {
-                if (PlayerPrefs.GetInt("CurrentLevel", 1) == UnlockLevel)
+                if (PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) == UnlockLevel)
                 {
-                    if(PlayerPrefs.GetInt("CurrentLevel", 1) < 25)
+                    if(PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) < 25)
                     {
                         UnlockLevel++;
                         PlayerPrefs.SetInt("UnlockedLevels", UnlockLevel);
@@ -320,7 +320,7 @@ public class GameOver : MonoBehaviour {
             {
                 CongratulationsMessage.SetActive(true);
             }
-            if (PlayerPrefs.GetInt("GameRated", 0) == 0)
+            if (PlayerPrefs.GetInt("GameRated", GameConstantLocal.GamePlayerPrefs.DefaultValues.Rating.GameRated) == 0)
             {
                 RateUsButton.SetActive(true);
             }
@@ -443,7 +443,7 @@ public class GameOver : MonoBehaviour {
         {
             // A missing CurrentCash counts as 25000 here too, so a lost level's video (which adds
             // 0) leaves a new player's starting balance.
-            PlayerPrefs.SetInt("CurrentCash", PlayerPrefs.GetInt("CurrentCash", 25000) + rewardedCash);
+            PlayerPrefs.SetInt("CurrentCash", PlayerPrefs.GetInt("CurrentCash", GameConstantLocal.GamePlayerPrefs.DefaultValues.Cash.CurrentCash) + rewardedCash);
 
             reward.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Congrats!";
             reward.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = rewardedText;

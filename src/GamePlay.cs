@@ -84,7 +84,7 @@ public class GamePlay : MonoBehaviour
         }
         // LevelSet is set next, before anything that builds enemy paths reads it.
         touchShootingScript = GameObject.Find("Camera").GetComponent<TouchShooting>();
-        CurrentItem = PlayerPrefs.GetInt("CurrentItem", 0);
+        CurrentItem = PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem);
 
         //For Shooting Variables
         _SetLevelSet();
@@ -97,8 +97,8 @@ public class GamePlay : MonoBehaviour
 
         // These defaults apply when nothing is saved yet; ResumeButtonPressed reads the same
         // SoundVolume key after a pause has muted the game.
-        AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume", 0.7f);
-        Sensetivity.value = PlayerPrefs.GetFloat("Sensetivity", 0.3f);
+        AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume", GameConstantLocal.GamePlayerPrefs.DefaultValues.Setting.SoundVolume);
+        Sensetivity.value = PlayerPrefs.GetFloat("Sensetivity", GameConstantLocal.GamePlayerPrefs.DefaultValues.Setting.Sensetivity);
 
         //Calling User Interface Functions
         _CreateLevelDifficulty();
@@ -131,35 +131,35 @@ public class GamePlay : MonoBehaviour
 
         // Weapon stats by item index 0 to 4, in the same order as the items in GunSelection. Any
         // other stored value leaves the TouchShooting values as they were.
-        if (PlayerPrefs.GetInt("CurrentItem", 0) == 0)
+        if (PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem) == 0)
         {
             touchShootingScript.weapon = TouchShooting.Weapon.pistol;
             touchShootingScript.fireRate = 0.2f;
             touchShootingScript.reloadTime = 2.27f;
             touchShootingScript.clipSize = 7;
         }
-        else if (PlayerPrefs.GetInt("CurrentItem", 0) == 1)
+        else if (PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem) == 1)
         {
             touchShootingScript.weapon = TouchShooting.Weapon.pistol;
             touchShootingScript.fireRate = 0.1f;
             touchShootingScript.reloadTime = 2.27f;
             touchShootingScript.clipSize = 9;
         }
-        else if (PlayerPrefs.GetInt("CurrentItem", 0) == 2)
+        else if (PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem) == 2)
         {
             touchShootingScript.weapon = TouchShooting.Weapon.shotGun;
             touchShootingScript.fireRate = 1.1f;
             touchShootingScript.reloadTime = 1.05f;
             touchShootingScript.clipSize = 7;
         }
-        else if (PlayerPrefs.GetInt("CurrentItem", 0) == 3)
+        else if (PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem) == 3)
         {
             touchShootingScript.weapon = TouchShooting.Weapon.machineGun;
             touchShootingScript.fireRate = 0.12f;
             touchShootingScript.reloadTime = 2.47f;
             touchShootingScript.clipSize = 30;
         }
-        else if (PlayerPrefs.GetInt("CurrentItem", 0) == 4)
+        else if (PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem) == 4)
         {
             touchShootingScript.weapon = TouchShooting.Weapon.machineGun;
             touchShootingScript.fireRate = 0.08f;
@@ -250,7 +250,7 @@ public class GamePlay : MonoBehaviour
     void _SetLevelDifficulty()
     {
         float StartingDelay = 1;
-        if (PlayerPrefs.GetInt("CurrentLevel", 1) <= 10)
+        if (PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) <= 10)
         {
             StartingDelay = 2;
         }
@@ -273,7 +273,7 @@ public class GamePlay : MonoBehaviour
     /// </summary>
     void _CreateLevelDifficulty()
     {
-        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
 
         //For Timer Bar
         if (CurrentLevel <= 5)
@@ -484,7 +484,7 @@ public class GamePlay : MonoBehaviour
 
     void _SetLevelSet()
     {
-        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
         // Zero-based: level 1 uses child 0 of enemyPathParent.
         LevelSet = CurrentLevel;
         LevelSet--;
@@ -523,7 +523,7 @@ public class GamePlay : MonoBehaviour
     {
         ButtonClickSound.Play();
         _ChangePanal(UserInterfacePanal.Main);
-        AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume", 0.7f);
+        AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume", GameConstantLocal.GamePlayerPrefs.DefaultValues.Setting.SoundVolume);
         Time.timeScale = 1;
     }
 
@@ -554,7 +554,7 @@ public class GamePlay : MonoBehaviour
 
     void Mission_Objective_Status()
     {
-        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int CurrentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
         string MissionHeading = "Level " + CurrentLevel.ToString();
         string MissionBody = "Tap on the screen to shoot and kill all the enemies quickly. Don’t kill the civilians.";
         MissionObjectiveHeading.text = MissionHeading;

@@ -72,7 +72,7 @@ public class GunSelection : MonoBehaviour
             }
             else
             {
-                AvalabilityStatus[i] = PlayerPrefs.GetInt("AvailabilityOfItem" + (i), 0);
+                AvalabilityStatus[i] = PlayerPrefs.GetInt("AvailabilityOfItem" + (i), GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.AvailabilityOfItem);
             }
         }
         // Scene 6 is where _StoreButton goes. Coming back from it shows the item that was being
@@ -83,7 +83,7 @@ public class GunSelection : MonoBehaviour
         }
         else
         {
-            ItemIndex = PlayerPrefs.GetInt("CurrentItem", 0);
+            ItemIndex = PlayerPrefs.GetInt("CurrentItem", GameConstantLocal.GamePlayerPrefs.DefaultValues.Item.CurrentItem);
         }
         _Selected_Item_Status();
     }
@@ -146,7 +146,7 @@ public class GunSelection : MonoBehaviour
             string valueForBuy;
             // The price is parsed from the UI text, so that text must be a plain integer or
             // int.Parse throws.
-            if (PlayerPrefs.GetInt("CurrentCash", 25000) < int.Parse(CurrentWeaponPrice.text))
+            if (PlayerPrefs.GetInt("CurrentCash", GameConstantLocal.GamePlayerPrefs.DefaultValues.Cash.CurrentCash) < int.Parse(CurrentWeaponPrice.text))
             {
                 NotificationTrueText.text = ButtonNames.Store;
                 valueForBuy = "Sorry";
@@ -176,7 +176,7 @@ public class GunSelection : MonoBehaviour
             if (NotificationTrueText.text == ButtonNames.Buy)
             {
                 ButtonClickSound.Play();
-                int Cash = PlayerPrefs.GetInt("CurrentCash", 25000);
+                int Cash = PlayerPrefs.GetInt("CurrentCash", GameConstantLocal.GamePlayerPrefs.DefaultValues.Cash.CurrentCash);
                 // Funds were checked before this dialog opened. For example, 25000 − 8000 leaves
                 // 17000.
                 Cash -= int.Parse(CurrentWeaponPrice.text);
@@ -237,7 +237,7 @@ public class GunSelection : MonoBehaviour
         ItemImageParent.transform.GetChild(ItemIndex).gameObject.SetActive(true);
         ItemPropertiesParent.transform.GetChild(ItemIndex).gameObject.SetActive(true);
 
-        CoinText.text = PlayerPrefs.GetInt("CurrentCash", 25000).ToString();
+        CoinText.text = PlayerPrefs.GetInt("CurrentCash", GameConstantLocal.GamePlayerPrefs.DefaultValues.Cash.CurrentCash).ToString();
 
         if (AvalabilityStatus[ItemIndex] == 1)
         {

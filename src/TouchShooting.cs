@@ -443,7 +443,7 @@ public class TouchShooting : MonoBehaviour
     {
         // The level number comes from PlayerPrefs, defaulting to 1. Any value outside 1 to 25
         // never starts an encounter.
-        int currentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int currentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
         // Each waypoint is handled once, when first reached. Looping or moving backwards along the
         // path does not start encounters.
         if (previousPoint < playerMovementScript.currentPoint)
@@ -692,7 +692,7 @@ public class TouchShooting : MonoBehaviour
     /// </summary>
     void CheckLevelForSpawning()
     {
-        int currentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int currentLevel = PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel);
         // Each spawn restarts the eased turn so the camera swings smoothly to the new enemies.
         rotationSpeed = 0.0f;
         // A stop listed in CheckLevelEncounters but missing here starts an encounter that spawns
