@@ -304,11 +304,11 @@ public class GameOver : MonoBehaviour {
             // UnlockedLevels never goes past 25.
             int UnlockLevel = PlayerPrefs.GetInt("UnlockedLevels", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.UnlockedLevels);
 
-            if (PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) <= 25)
+            if (PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) <= GameConstantLocal.Level.LastLevel)
             {
                 if (PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) == UnlockLevel)
                 {
-                    if(PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) < 25)
+                    if(PlayerPrefs.GetInt("CurrentLevel", GameConstantLocal.GamePlayerPrefs.DefaultValues.Level.CurrentLevel) < GameConstantLocal.Level.LastLevel)
                     {
                         UnlockLevel++;
                         PlayerPrefs.SetInt("UnlockedLevels", UnlockLevel);
@@ -328,7 +328,7 @@ public class GameOver : MonoBehaviour {
         }
         // A cleared level below 25 offers next level and replay. Anything else offers retry and
         // level selection, and a cleared level 25 relabels retry as "Replay".
-        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && CurrentLevel < 25)
+        if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && CurrentLevel < GameConstantLocal.Level.LastLevel)
         {
 
             NextLevelButton.SetActive(true);
@@ -344,7 +344,7 @@ public class GameOver : MonoBehaviour {
             ReplayButton.SetActive(false);
             LevelSelectionButton.SetActive(true);
 
-            if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && CurrentLevel == 25)
+            if (GameConstantLocal.GameOverPossibility == GameConstantLocal.GameOverPossibilities.LevelCleared && CurrentLevel == GameConstantLocal.Level.LastLevel)
             {
                 RetryButton.transform.GetChild(0).GetComponent<Text>().text = "Replay";
                 CongratulationsMessage.SetActive(true);

@@ -68,7 +68,7 @@ public class GunSelection : MonoBehaviour
         {
             if (i == 0)
             {
-                AvalabilityStatus[i] = 1;
+                AvalabilityStatus[i] = GameConstantLocal.Items.Status.Available;
             }
             else
             {
@@ -182,10 +182,10 @@ public class GunSelection : MonoBehaviour
                 Cash -= int.Parse(CurrentWeaponPrice.text);
                 PlayerPrefs.SetInt("CurrentCash", Cash);
                 CoinText.text = Cash.ToString();
-                PlayerPrefs.SetInt("AvailabilityOfItem" + (ItemIndex), 1);
+                PlayerPrefs.SetInt("AvailabilityOfItem" + (ItemIndex), GameConstantLocal.Items.Status.Available);
                 // Updating both the saved flag and the array lets the view change without
                 // reloading the scene.
-                AvalabilityStatus[ItemIndex] = 1;
+                AvalabilityStatus[ItemIndex] = GameConstantLocal.Items.Status.Available;
                 _Selected_Item_Status();
                 _ChangePanal(UserInterfacePanal.Main);
             }
@@ -239,7 +239,7 @@ public class GunSelection : MonoBehaviour
 
         CoinText.text = PlayerPrefs.GetInt("CurrentCash", GameConstantLocal.GamePlayerPrefs.DefaultValues.Cash.CurrentCash).ToString();
 
-        if (AvalabilityStatus[ItemIndex] == 1)
+        if (AvalabilityStatus[ItemIndex] == GameConstantLocal.Items.Status.Available)
         {
             UnlockText.text = "Unlocked";
             PriceFieldParent.SetActive(false);
