@@ -213,7 +213,7 @@ public class EnemyShooting : MonoBehaviour
                 }
                 if (i == 1)
                 {
-                    FiringEffect.transform.Rotate(0, 0, (float)Random.Range(0, 360));
+                    FiringEffect.transform.Rotate(0, 0, Random.Range(0, 360));
                     FiringEffect.SetActive(true);
                 }
                 dirctionWithFireSpread = new Vector3(dirctionWithFireSpread.x + randomRange.x, dirctionWithFireSpread.y + randomRange.y, dirctionWithFireSpread.z);

@@ -230,31 +230,31 @@ public class GameOver : MonoBehaviour {
             // Accuracy of 41 or below lowers the bonus, and below 27 it lowers it by 20%.
             if (GameConstantLocal.accuracyPercentage > 99)
             {
-                AccuarcyPoint = (int)((float)SubTotal * 0.3f);
+                AccuarcyPoint = (int)(SubTotal * 0.3f);
             }
             else if (GameConstantLocal.accuracyPercentage > 86)
             {
-                AccuarcyPoint = (int)((float)SubTotal * 0.25f);
+                AccuarcyPoint = (int)(SubTotal * 0.25f);
             }
             else if (GameConstantLocal.accuracyPercentage > 66)
             {
-                AccuarcyPoint = (int)((float)SubTotal * 0.2f);
+                AccuarcyPoint = (int)(SubTotal * 0.2f);
             }
             else if (GameConstantLocal.accuracyPercentage > 56)
             {
-                AccuarcyPoint = (int)((float)SubTotal * 0.1f);
+                AccuarcyPoint = (int)(SubTotal * 0.1f);
             }
             else if (GameConstantLocal.accuracyPercentage > 41)
             {
-                AccuarcyPoint = (int)(0);
+                AccuarcyPoint = 0;
             }
             else if (GameConstantLocal.accuracyPercentage > 26)
             {
-                AccuarcyPoint = (int)((float)SubTotal * -0.1f);
+                AccuarcyPoint = (int)(SubTotal * -0.1f);
             }
             else
             {
-                AccuarcyPoint = (int)((float)SubTotal * -0.2f);
+                AccuarcyPoint = (int)(SubTotal * -0.2f);
             }
 
             AccuracyHeading.text = "Accuracy " + GameConstantLocal.accuracyPercentage + "%";

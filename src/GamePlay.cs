@@ -579,8 +579,7 @@ public class GamePlay : MonoBehaviour
     {
         // Shows the rounds left in the clip. With clipSize 7 and shellCount 3 it reads "Ammo: 4 /
         // ∞".
-        string rochadindex = "Ammo: " + (touchShootingScript.clipSize - touchShootingScript.shellCount) + " / ∞";
-        AmmoInfoField.text = rochadindex;
+        AmmoInfoField.text = "Ammo: " + (touchShootingScript.clipSize - touchShootingScript.shellCount) + " / ∞";
     }
 
     /// <summary>

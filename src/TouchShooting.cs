@@ -393,7 +393,7 @@ public class TouchShooting : MonoBehaviour
                         // weapon but the shotgun.
                         if (weapon != Weapon.shotGun)//skipping for loop if it is not shotgun
                         {
-                            i = i + (((int)bulletsPerShell) + 1);
+                            i = i + (bulletsPerShell + 1);
                         }
                         else
                         {
