@@ -435,8 +435,8 @@ public class AiSystem : MonoBehaviour
             GameConstantLocal.HeadShots++;
             HeadShotSound.PlayDelayed(0.7f);
 
-            GameObject GameObject = GameObject.Find("HeadshotAnimationParent");
-            GameObject HeadShotInst = Instantiate(HeadshotAnimation, GameObject.transform.position, Quaternion.identity, GameObject.transform);
+            GameObject HeadshotAnimationParent = GameObject.Find("HeadshotAnimationParent");
+            GameObject HeadShotInst = Instantiate(HeadshotAnimation, HeadshotAnimationParent.transform.position, Quaternion.identity, HeadshotAnimationParent.transform);
             Destroy(HeadShotInst, 1.5f);
 
 

@@ -549,10 +549,10 @@ public class CivilianAi : MonoBehaviour
                 DisturbancePosition = DisturbanceObject.transform.position;
             }
 
-            float Dist_1 = Vector3.Distance(DisturbancePosition, transform.position);
-            float Dist_2 = Vector3.Distance(Player.transform.position, transform.position);
+            float CurrentDisturbanceDistance = Vector3.Distance(DisturbancePosition, transform.position);
+            float CurrentPlayerDistance = Vector3.Distance(Player.transform.position, transform.position);
 
-            if ((DisturbanceObject && Dist_1 < DisturbanceDistance) || Dist_2 < DisturbanceDistance)
+            if ((DisturbanceObject && CurrentDisturbanceDistance < DisturbanceDistance) || CurrentPlayerDistance < DisturbanceDistance)
             {
                 StartCoroutine(FearDuration_());
             }
@@ -593,17 +593,17 @@ public class CivilianAi : MonoBehaviour
     /// </summary>
     private void _CheckRagdollDamage()
     {
-        float HealthDamage = 0;
+        float DamageValue = 0;
 
         if (Ragdoll.Head.GetComponent<HealthDamage>().Damaged)
         {
-            HealthDamage = 5;
+            DamageValue = 5;
 
             Ragdoll.Head.GetComponent<HealthDamage>().Damaged = false;
         }
         else if (Ragdoll.MidleSpine.GetComponent<HealthDamage>().Damaged || Ragdoll.Pelvis.GetComponent<HealthDamage>().Damaged)
         {
-            HealthDamage = 5;
+            DamageValue = 5;
 
             Ragdoll.MidleSpine.GetComponent<HealthDamage>().Damaged = false;
             Ragdoll.Pelvis.GetComponent<HealthDamage>().Damaged = false;
@@ -617,7 +617,7 @@ public class CivilianAi : MonoBehaviour
             Ragdoll.RightUpperLeg.GetComponent<HealthDamage>().Damaged ||
             Ragdoll.RightKnee.GetComponent<HealthDamage>().Damaged)
         {
-            HealthDamage = 5;
+            DamageValue = 5;
 
             Ragdoll.LeftUpperArm.GetComponent<HealthDamage>().Damaged = false;
             Ragdoll.LeftForeArm.GetComponent<HealthDamage>().Damaged = false;
@@ -630,9 +630,9 @@ public class CivilianAi : MonoBehaviour
             Ragdoll.RightKnee.GetComponent<HealthDamage>().Damaged = false;
         }
 
-        if (HealthDamage > 0)
+        if (DamageValue > 0)
         {
-            _ApplyHealthDamage(HealthDamage * Player.GetComponent<TouchShooting>().damagePower);
+            _ApplyHealthDamage(DamageValue * Player.GetComponent<TouchShooting>().damagePower);
         }
     }
 

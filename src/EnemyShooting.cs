@@ -206,9 +206,9 @@ public class EnemyShooting : MonoBehaviour
                 // other weapons only spread through unAccuracy.
                 if ((weapon == Weapon.shotGun && i > 1) || unAccuracy > 0)
                 {
-                    for (int range = 0; range < 2; range++)
+                    for (int axis = 0; axis < 2; axis++)
                     {
-                        randomRange[range] = Random.Range(-(fireSpreading + unAccuracy), (fireSpreading + unAccuracy));
+                        randomRange[axis] = Random.Range(-(fireSpreading + unAccuracy), (fireSpreading + unAccuracy));
                     }
                 }
                 if (i == 1)
